@@ -57,5 +57,10 @@ public class CanvasAnimator : MonoBehaviour
             blowBubble();
             debug_runBubbleBlowAnimation = false;
         }
+        if(debug_runKickAnimation == true)
+        {
+            kick();
+            debug_runKickAnimation = false;
+        }
     }
 }

@@ -91,7 +91,8 @@ public class Movement : MonoBehaviour
 
         // Touching a bubble while airborne counts as a jump press and switches gravity to
         // bubbleGravity, which dashUpdate uses as its condition to allow a dash.
-        if (!onGround && bubbleManager.isInBubble(transform.position, bubbleThreshold) >= 0)
+        float bubbleForce = onGround ? -1 : bubbleManager.isInBubble(transform.position, bubbleThreshold);
+        if (bubbleForce >= 0)
         {
             bubbleJumpThisFrame = true;
             yInput = 1;
@@ -152,7 +153,7 @@ public class Movement : MonoBehaviour
                 // bubble bounce.
                 timeSinceLastDash = dashCooldown + 1;
                 // Zeroing y first keeps the upward speed out of the steering, and it is replaced
-                // by bubbleJumpVelocity afterwards.
+                // by bubbleJumpVelocity, scaled by the bubble's force, afterwards.
                 velocity.y = 0;
 
                 velocity += moveDir * comboMovementSpeed * Time.deltaTime;
@@ -165,7 +166,7 @@ public class Movement : MonoBehaviour
                 velocity = Vector3.RotateTowards(velocity, moveDir, airStrafe, 0);
 
 
-                velocity.y = bubbleJumpVelocity;
+                velocity.y = bubbleJumpVelocity * bubbleForce;
                 boingAudioSource.Play();
 
                 boingAudioSource.time = 1f;
@@ -310,6 +311,8 @@ public class Movement : MonoBehaviour
 
         // This sets onGround from the vertical collider before velocityUpdate reads it.
         handleVerticalCollisions(rotateHMoveDir);
+
+        rotateHMoveDir = handleHorizontalCollisions(rotateHMoveDir);
 
         velocityUpdate(rotateHMoveDir, yInputRaw, dashInput);
 
