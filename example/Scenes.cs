@@ -179,7 +179,7 @@ public static class Scenes
         LevelManager levelManager = place("level manager").AddComponent<LevelManager>();
         levelManager.resetScreenRawImage = image("reset screen", "reset screen");
         levelManager.resetScreenRawImage.enabled = false;
-        GameObject spikes = place("spikes", 0, 0.3f, -7);
+        GameObject spikes = place("spikes", 0, 0.3f, -8);
         box(spikes, 2, 0.6f, 2);
         spikes.AddComponent<Spikes>().levelManager = levelManager;
         VoidTrigger fall = place("void").AddComponent<VoidTrigger>();
@@ -222,15 +222,15 @@ public static class Scenes
         hint.subtitleRawImageOnColor = shown;
         hint.subtitleRawImageOffColor = hidden;
 
-        // The police line at x -8 starts two cars waiting at x -25.
+        // The police line at x -8 starts two cars waiting behind the wall.
         PoliceCarManager police = place("police line", -8, 0, 0).AddComponent<PoliceCarManager>();
         police.playerTransform = player.transform;
         police.xCoordinate = -8;
-        police.policeCars = new[] { car("police car 1", 6, player, move), car("police car 2", -6, player, move) };
+        police.policeCars = new[] { car("police car 1", 10, player, move), car("police car 2", -8, player, move) };
 
         GameEndTrigger goal = place("goal", -30, 1, 0).AddComponent<GameEndTrigger>();
         goal.playerTransform = player.transform;
-        goal.triggerThreshold = 1.5f;
+        goal.triggerThreshold = 2.5f;
         Spin pickup = place("pickup", -20, 1.5f, 3).AddComponent<Spin>();
         pickup.rotationSpeed = 90;
         pickup.bobAmplitude = 0.25f;
@@ -247,7 +247,7 @@ public static class Scenes
 
     static PolceCarScript car(string name, float z, GameObject player, Movement move)
     {
-        GameObject o = place(name, -25, 0.6f, z);
+        GameObject o = place(name, 8, 0.6f, z);
         box(o, 2, 1, 2, true);
         PolceCarScript car = o.AddComponent<PolceCarScript>();
         car.enabled = false;
@@ -256,7 +256,7 @@ public static class Scenes
         car.acceleration = 8;
         car.radiansDelta = 0.05f;
         car.crashDistance = 2;
-        car.crashStrength = 10;
+        car.crashStrength = 8;
         car.crashCooldown = 1;
         car.audioSource = sound(o, "siren", 60);
         return car;
