@@ -9,7 +9,7 @@ using UnityEngine.UI;
 
 public static class Game
 {
-    public static int frame;
+    static int frame;
     static List<string> triggers = new List<string>();
 
     public static void Main()
@@ -78,7 +78,7 @@ public static class Game
 
     static float degrees(float radians) => MathF.Round(radians * 180 / MathF.PI) + 0f;
 
-    public static string status()
+    static string status()
     {
         string s = $"frame {frame} scene {Engine.activeScene}";
         Movement player = all<Movement>().FirstOrDefault();

@@ -30,8 +30,6 @@ namespace UnityEngine
                 for (System.Type t = c.GetType(); t != typeof(Object); t = t.BaseType)
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         if (f.GetValue(c) is Object o && parts.TryGetValue(o, out Object mine)) f.SetValue(c, mine);
-            if (Engine.running)
-                foreach (Behaviour b in copy.components.OfType<Behaviour>().Where(b => b.enabled)) b.send("OnEnable");
             return copy;
         }
 
