@@ -121,6 +121,11 @@ public class LevelTests
         hold(90, KeyCode.A);
         Assert.True(car.enabled);
         Assert.True(car.audioSource.isPlaying);
+        hold(30, KeyCode.A);
+        Vector3 toPlayer = m.transform.position - car.transform.position;
+        Assert.True(car.velocity.magnitude > 1);
+        Assert.True(Vector3.Angle(car.velocity, new Vector3(toPlayer.x, 0, toPlayer.z)) < 10);
+
         // A car driving across the player's way turns towards the player.
         car.transform.position = m.transform.position + new Vector3(10, -0.5f, 0);
         car.velocity = new Vector3(0, 0, 10);
