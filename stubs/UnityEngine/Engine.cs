@@ -76,8 +76,10 @@ namespace UnityEngine
         static void physics(List<GameObject> scene)
         {
             var now = new HashSet<(GameObject, GameObject)>();
-            foreach (GameObject a in scene.Where(o => o.GetComponent<Rigidbody>() != null && o.GetComponent<BoxCollider>() != null))
-                foreach (GameObject b in scene.Where(o => o.GetComponent<Rigidbody>() == null && o.GetComponent<BoxCollider>() != null))
+            List<GameObject> boxes = scene.Where(o => o.GetComponent<BoxCollider>() != null).ToList();
+            List<GameObject> still = boxes.Where(o => o.GetComponent<Rigidbody>() == null).ToList();
+            foreach (GameObject a in boxes.Except(still))
+                foreach (GameObject b in still)
                     if (a.GetComponent<BoxCollider>().overlaps(b.GetComponent<BoxCollider>(), out Vector3 middle))
                     {
                         now.Add((a, b));
