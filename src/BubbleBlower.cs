@@ -30,9 +30,8 @@ public class BubbleBlower : MonoBehaviour
 
 
         Vector2 dir = new Vector2(x, y);
-        // Holding right mouse re-fires the animation and sound every frame until the cooldown is
-        // reset by the spawn.
-        if (y == 1 && timeSinceLastBubble >= bubbleCooldown)
+        // A held right mouse starts the animation and sound once; the spawn then resets the cooldown.
+        if (y == 1 && timeSinceLastBubble >= bubbleCooldown && !waitingForBubbleAnimation)
         {
             animator.speed = 3;
             animator.SetTrigger("blow bubble");

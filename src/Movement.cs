@@ -115,11 +115,12 @@ public class Movement : MonoBehaviour
             if (velocity.magnitude > maxGroundSpeed)
             {
                 velocity -= velocity * groundSlowdownSpeed * Time.deltaTime;
+                velocity.y = 0;
             }
-
-            // This overwrites the slowed velocity above, so on the ground horizontal speed is
-            // always moveDir times movementSpeed.
-            velocity = moveDir * movementSpeed;
+            else
+            {
+                velocity = moveDir * movementSpeed;
+            }
             if (yInput > 0 || launchQueued)
             {
                 if (launchQueued)

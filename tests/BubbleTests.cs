@@ -35,9 +35,10 @@ public class BubbleTests
     public void rmbBlowsABubbleThatCarriesThePlayersSpeedGrowsRisesSlowsAndPops()
     {
         Movement m = level();
-        hold(1, KeyCode.W, KeyCode.Mouse1);
-        hold(5, KeyCode.W);
+        hold(6, KeyCode.W, KeyCode.Mouse1);
         Assert.Empty(Game.all<Bubble>());
+        // Held, the blow sound plays on rather than restarting each frame.
+        Assert.Equal(0.1f, the<BubbleBlower>().audioSource.time, 3);
         hold(8, KeyCode.W);
         Bubble b = m.bubbleManager.bubbles.Single();
         Assert.InRange(b.transform.position.z - m.transform.position.z, 1, 2);
