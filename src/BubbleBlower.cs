@@ -25,13 +25,10 @@ public class BubbleBlower : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float x = Input.GetKey(KeyCode.Mouse0) ? 1 : 0;
-        float y = Input.GetKey(KeyCode.Mouse1) ? 1 : 0;
+        float blowButton = Input.GetKey(KeyCode.Mouse1) ? 1 : 0;
 
-
-        Vector2 dir = new Vector2(x, y);
         // A held right mouse starts the animation and sound once; the spawn then resets the cooldown.
-        if (y == 1 && timeSinceLastBubble >= bubbleCooldown && !waitingForBubbleAnimation)
+        if (blowButton == 1 && timeSinceLastBubble >= bubbleCooldown && !waitingForBubbleAnimation)
         {
             animator.speed = 3;
             animator.SetTrigger("blow bubble");
@@ -44,9 +41,8 @@ public class BubbleBlower : MonoBehaviour
             {
                 // Spawn offset is in camera space: x right, y up, z forward.
                 Vector3 bubbleSpawnPos = transform.position + playerCameraTransform.forward * bubbleCreationOffset.z + playerCameraTransform.right * bubbleCreationOffset.x + playerCameraTransform.up * bubbleCreationOffset.y;
-                // Fixed size 1, levitation 1, lifetime 7, expansion 0.2; used only when the
-                // manager is not overriding defaults.
-                bubbleManager.createBubble(bubbleSpawnPos, this.playerMovement.velocity + playerCameraTransform.forward * this.initialBubbleSpeed, 1f, 1f, 7f, 0.2f);
+                // The manager's defaults, used only when the manager is not overriding them.
+                bubbleManager.createBubble(bubbleSpawnPos, this.playerMovement.velocity + playerCameraTransform.forward * this.initialBubbleSpeed, BubbleManager.defaultBubbleSize, BubbleManager.defaultLevitationSpeed, BubbleManager.defaultLifetime, BubbleManager.defaultExpansionRate);
                 timeSinceLastBubble = 0;
                 elapsedTime = 0;
                 waitingForBubbleAnimation = false;
