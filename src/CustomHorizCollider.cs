@@ -82,7 +82,7 @@ public class CustomHorizCollider : MonoBehaviour
     {
         debugContactPoints = null;
         // Clears the push on exit; with several colliders, leaving any one of them clears it.
-        horizResolveVector = new Vector3(0, 0, 0);
+        horizResolveVector = Vector3.zero;
     }
 
     void OnDrawGizmos()

@@ -60,7 +60,7 @@ public class CustomVertCollider : MonoBehaviour
     {
         debugContactPoints = null;
         // A zero vector means no floor is touched.
-        vertResolveVector = new Vector3(0, 0, 0);
+        vertResolveVector = Vector3.zero;
     }
 
     void OnDrawGizmos()
