@@ -69,8 +69,8 @@ public class Kick : MonoBehaviour
             {
                 // The hit centre is the camera plus the offset; bubbles within kickThreshold plus
                 // their radius are hit.
-                Vector3 playerPos = cameraTransform.position + kickDirection;
-                Bubble[] bubblesInRange = bubbleManager.bubblesAtPos(playerPos, kickThreshold);
+                Vector3 kickPosition = cameraTransform.position + kickDirection;
+                Bubble[] bubblesInRange = bubbleManager.bubblesAtPos(kickPosition, kickThreshold);
 
                 if (bubblesInRange.Length != 0)
                 {
