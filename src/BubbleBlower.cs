@@ -41,8 +41,9 @@ public class BubbleBlower : MonoBehaviour
             {
                 // Spawn offset is in camera space: x right, y up, z forward.
                 Vector3 bubbleSpawnPos = transform.position + playerCameraTransform.forward * bubbleCreationOffset.z + playerCameraTransform.right * bubbleCreationOffset.x + playerCameraTransform.up * bubbleCreationOffset.y;
-                // The manager's defaults, used only when the manager is not overriding them.
-                bubbleManager.createBubble(bubbleSpawnPos, this.playerMovement.velocity + playerCameraTransform.forward * this.initialBubbleSpeed, BubbleManager.defaultBubbleSize, BubbleManager.defaultLevitationSpeed, BubbleManager.defaultLifetime, BubbleManager.defaultExpansionRate);
+                // Size, levitation, lifetime and expansion take the manager's defaults, used only
+                // when the manager is not overriding them.
+                bubbleManager.createBubble(bubbleSpawnPos, this.playerMovement.velocity + playerCameraTransform.forward * this.initialBubbleSpeed);
                 timeSinceLastBubble = 0;
                 elapsedTime = 0;
                 waitingForBubbleAnimation = false;
